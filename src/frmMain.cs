@@ -505,7 +505,6 @@ namespace AudioCutter
             // lblProcesFile
             // 
             this.lblProcesFile.AutoSize = true;
-            this.lblProcesFile.Enabled = false;
             this.lblProcesFile.Location = new System.Drawing.Point(44, 328);
             this.lblProcesFile.Name = "lblProcesFile";
             this.lblProcesFile.Size = new System.Drawing.Size(59, 13);
@@ -514,7 +513,6 @@ namespace AudioCutter
             // 
             // txtProcessFilePath
             // 
-            this.txtProcessFilePath.Enabled = false;
             this.txtProcessFilePath.Location = new System.Drawing.Point(145, 325);
             this.txtProcessFilePath.Name = "txtProcessFilePath";
             this.txtProcessFilePath.Size = new System.Drawing.Size(228, 20);
@@ -522,7 +520,6 @@ namespace AudioCutter
             // 
             // btnChooseFilePath
             // 
-            this.btnChooseFilePath.Enabled = false;
             this.btnChooseFilePath.Location = new System.Drawing.Point(378, 323);
             this.btnChooseFilePath.Name = "btnChooseFilePath";
             this.btnChooseFilePath.Size = new System.Drawing.Size(75, 23);
@@ -534,7 +531,6 @@ namespace AudioCutter
             // lblFolderDestination
             // 
             this.lblFolderDestination.AutoSize = true;
-            this.lblFolderDestination.Enabled = false;
             this.lblFolderDestination.Location = new System.Drawing.Point(44, 364);
             this.lblFolderDestination.Name = "lblFolderDestination";
             this.lblFolderDestination.Size = new System.Drawing.Size(68, 13);
@@ -543,7 +539,6 @@ namespace AudioCutter
             // 
             // txtOutputFolder
             // 
-            this.txtOutputFolder.Enabled = false;
             this.txtOutputFolder.Location = new System.Drawing.Point(145, 361);
             this.txtOutputFolder.Name = "txtOutputFolder";
             this.txtOutputFolder.Size = new System.Drawing.Size(228, 20);
@@ -551,7 +546,6 @@ namespace AudioCutter
             // 
             // btnChooseOutputFolder
             // 
-            this.btnChooseOutputFolder.Enabled = false;
             this.btnChooseOutputFolder.Location = new System.Drawing.Point(378, 359);
             this.btnChooseOutputFolder.Name = "btnChooseOutputFolder";
             this.btnChooseOutputFolder.Size = new System.Drawing.Size(75, 23);
@@ -562,7 +556,6 @@ namespace AudioCutter
             // 
             // btnMoveFile
             // 
-            this.btnMoveFile.Enabled = false;
             this.btnMoveFile.Location = new System.Drawing.Point(459, 323);
             this.btnMoveFile.Name = "btnMoveFile";
             this.btnMoveFile.Size = new System.Drawing.Size(93, 59);
@@ -574,7 +567,6 @@ namespace AudioCutter
             // lblThreshold
             // 
             this.lblThreshold.AutoSize = true;
-            this.lblThreshold.Enabled = false;
             this.lblThreshold.Location = new System.Drawing.Point(44, 302);
             this.lblThreshold.Name = "lblThreshold";
             this.lblThreshold.Size = new System.Drawing.Size(54, 13);
@@ -583,7 +575,6 @@ namespace AudioCutter
             // 
             // txtThreshold
             // 
-            this.txtThreshold.Enabled = false;
             this.txtThreshold.Location = new System.Drawing.Point(145, 299);
             this.txtThreshold.Name = "txtThreshold";
             this.txtThreshold.Size = new System.Drawing.Size(228, 20);
@@ -591,27 +582,26 @@ namespace AudioCutter
             // 
             // btnProcess
             // 
-            this.btnProcess.Enabled = false;
             this.btnProcess.Location = new System.Drawing.Point(459, 254);
             this.btnProcess.Name = "btnProcess";
             this.btnProcess.Size = new System.Drawing.Size(93, 34);
             this.btnProcess.TabIndex = 30;
             this.btnProcess.Text = "Process";
             this.btnProcess.UseVisualStyleBackColor = true;
+            this.btnProcess.Click += new System.EventHandler(this.btnProcess_Click);
             // 
             // btnChooseFolder
             // 
-            this.btnChooseFolder.Enabled = false;
             this.btnChooseFolder.Location = new System.Drawing.Point(378, 260);
             this.btnChooseFolder.Name = "btnChooseFolder";
             this.btnChooseFolder.Size = new System.Drawing.Size(75, 23);
             this.btnChooseFolder.TabIndex = 29;
             this.btnChooseFolder.Text = "Choose";
             this.btnChooseFolder.UseVisualStyleBackColor = true;
+            this.btnChooseFolder.Click += new System.EventHandler(this.btnChooseFolder_Click);
             // 
             // txtDeleteFilePath
             // 
-            this.txtDeleteFilePath.Enabled = false;
             this.txtDeleteFilePath.Location = new System.Drawing.Point(145, 262);
             this.txtDeleteFilePath.Name = "txtDeleteFilePath";
             this.txtDeleteFilePath.Size = new System.Drawing.Size(228, 20);
@@ -620,7 +610,6 @@ namespace AudioCutter
             // label1
             // 
             this.label1.AutoSize = true;
-            this.label1.Enabled = false;
             this.label1.Location = new System.Drawing.Point(44, 265);
             this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(95, 13);
