@@ -61,17 +61,26 @@ namespace AudioCutter.Tests
             }
         }
 
+        /// <summary>
+        /// Makes the input and output folders and types them into the form's boxes.
+        /// </summary>
+        static string TypeFolders(FormRunner run, out string output)
+        {
+            var input = run.Sub("in");
+            output = run.Sub("out");
+            run.Type("txtInput", input);
+            run.Type("txtOutput", output);
+            return input;
+        }
+
         [Fact]
         public void CutSplitsEveryFileOfTheFolderIntoNumberedPieces()
         {
             using (var run = new FormRunner())
             {
-                var input = run.Sub("in");
-                var output = run.Sub("out");
+                var input = TypeFolders(run, out var output);
                 var a = WriteWav(Path.Combine(input, "a.wav"), 200000);
                 var b = WriteWav(Path.Combine(input, "b.wav"), 100000);
-                run.Type("txtInput", input);
-                run.Type("txtOutput", output);
                 run.Type("txtByteOrSecond", "1");
 
                 run.Click("btnCutter");
@@ -87,11 +96,8 @@ namespace AudioCutter.Tests
         {
             using (var run = new FormRunner())
             {
-                var input = run.Sub("in");
-                var output = run.Sub("out");
+                var input = TypeFolders(run, out var output);
                 var a = WriteWav(Path.Combine(input, "a.wav"), 2546);
-                run.Type("txtInput", input);
-                run.Type("txtOutput", output);
 
                 run.Get<CheckBox>("cbxByte").Checked = true;
                 Assert.False(run.Get<CheckBox>("cbxSecond").Checked);
@@ -111,11 +117,8 @@ namespace AudioCutter.Tests
         {
             using (var run = new FormRunner())
             {
-                var input = run.Sub("in");
-                var output = run.Sub("out");
+                var input = TypeFolders(run, out var output);
                 var a = WriteWav(Path.Combine(input, "a.wav"), 100046);
-                run.Type("txtInput", input);
-                run.Type("txtOutput", output);
                 run.Type("txtByteOrSecond", "");
 
                 run.Click("btnCutter");
@@ -132,11 +135,8 @@ namespace AudioCutter.Tests
         {
             using (var run = new FormRunner())
             {
-                var input = run.Sub("in");
-                var output = run.Sub("out");
+                var input = TypeFolders(run, out var output);
                 var a = WriteWav(Path.Combine(input, "a.wav"), 1000, formatSize);
-                run.Type("txtInput", input);
-                run.Type("txtOutput", output);
                 run.Get<CheckBox>("cbxByte").Checked = true;
 
                 run.Click("btnCutter");
