@@ -104,6 +104,10 @@ namespace AudioCutter
                 return;
             }
 
+            //前のファイルの再生を止めて解放
+            outputDevice?.Dispose();
+            audioFile?.Dispose();
+
             //コントロールの初期化
             outputDevice = new WaveOutEvent();
             outputDevice.PlaybackStopped += OnPlaybackStopped;
@@ -160,7 +164,7 @@ namespace AudioCutter
             }
 
             //再生時間
-            if (TimeSpan.FromSeconds(RangeSlider.UpperValue - RangeSlider.LowerValue) == TimeSpan.Zero)
+            if (take == TimeSpan.Zero)
             {
                 return;
             }
@@ -308,7 +312,7 @@ namespace AudioCutter
             ofd.Title = "ファイルを開く";
             // Only these extensions can be picked from the dialog; a path given at startup skips
             // this filter.
-            ofd.Filter = "音声ファイル|*.mp3;*.acc;*.m4a";
+            ofd.Filter = "音声ファイル|*.mp3;*.aac;*.m4a";
             if(ofd.ShowDialog() == true)
             {
                 FilePath.Text = ofd.FileName;
@@ -380,9 +384,9 @@ namespace AudioCutter
         private void RangeSlider_UpperThumbDragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
         {
             // After the upper end is moved, the last three seconds before it are previewed; for
-            // 100.6 this starts at 97 and plays 3.6 s.
+            // 100.6 this starts at 97 and plays 3.6 s, and for 1.6 it starts at 0 and plays 1.6 s.
             int back = 3;
-            TimeSpan currentTime = TimeSpan.FromSeconds((int)RangeSlider.UpperValue - back);
+            TimeSpan currentTime = TimeSpan.FromSeconds(Math.Max(0, (int)RangeSlider.UpperValue - back));
             TimeSpan take = TimeSpan.FromSeconds(RangeSlider.UpperValue - currentTime.TotalSeconds);
             playAudioFile(currentTime, take);
         }

@@ -74,6 +74,8 @@ namespace AudioCutter
             // "a/b.mp3" becomes "a_b.mp3", and the same string is used both for the argument and
             // for the delete on cancel.
             outfile = _outfile.Replace("/", "_");
+            // 前回の実行のダイアログが閉じた時に立ったままなので、この実行の前に戻す
+            isCanceled = false;
 
             string options = "";
             // -y lets the converter overwrite an existing output file without asking; with no
@@ -150,6 +152,7 @@ namespace AudioCutter
                 return;
             }
             outfile = _outfile.Replace("/", "_");
+            isCanceled = false;
 
             string options = "";
             options += " -y";
@@ -259,6 +262,7 @@ namespace AudioCutter
             // stderr reaches the end.
             string strOutput = p.StandardError.ReadToEnd();
             p.WaitForExit();
+            p.Dispose();
 
             MovieInfo info = default(MovieInfo);
             info.file = file;
@@ -292,10 +296,11 @@ namespace AudioCutter
                 info.video = mc.Groups[1].Value;
             }
 
-            // Takes the first NxN in the video line, for example 1920x1080. With no video line,
-            // the groups are empty and int.Parse throws, which the empty catch swallows, leaving
-            // width and height at 0.
-            Regex regWidthHeight = new Regex("([0-9]*)x([0-9]*)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            // Takes the first NxN in the video line whose first digit is not 0, for example
+            // 1920x1080, so a codec tag such as 0x31637661 is passed over. With no video line,
+            // nothing matches, the groups are empty and int.Parse throws, which the empty catch
+            // swallows, leaving width and height at 0.
+            Regex regWidthHeight = new Regex("([1-9][0-9]*)x([0-9]+)", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             mc = regWidthHeight.Match(info.video);
             try {
                 if (mc.Groups[1] != null) {
@@ -370,8 +375,9 @@ namespace AudioCutter
 
             try
             {
-                // A fresh Process for each run; ProgressDialog_Closed kills whichever instance
-                // this field holds at that moment.
+                // A fresh Process for each run, the previous one released; ProgressDialog_Closed
+                // kills whichever instance this field holds at that moment.
+                ffmpegProcess.Dispose();
                 ffmpegProcess = new Process();
                 //ウィンドウを表示しないようにする
                 ffmpegProcess.StartInfo.CreateNoWindow = true;

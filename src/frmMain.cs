@@ -75,7 +75,7 @@ namespace AudioCutter
             {
                 var files = new List<string>();
                 var directoryInfo = new DirectoryInfo(txtInput.Text);
-                FileInfo[] fileInfo = directoryInfo.GetFiles();
+                FileInfo[] fileInfo = directoryInfo.GetFiles("*.wav");
                 if (fileInfo != null && fileInfo.Any())
                 {
                     foreach (var inputFile in fileInfo)
@@ -95,23 +95,23 @@ namespace AudioCutter
                     {
                         int index = 0;
                         int chunks = 0;
-                        // In second mode one second is taken as 88042 bytes whatever the file's
-                        // format, so 2 seconds gives a piece of 176084 bytes.
-                        int length = cbxSecond.Checked ? timeFixed * 88042 : byteFixed;
+                        // In second mode one second is the file's bytes per second, so 2 seconds of
+                        // 16-bit stereo 44.1 kHz gives a piece of 352800 bytes.
+                        int length = cbxSecond.Checked ? timeFixed * reader.WaveFormat.AverageBytesPerSecond : byteFixed;
                         // The whole stream is read into memory at once; the int cast limits this
                         // to files under 2 GB.
                         int noOfFrames = (int)reader.Length;
                         byte[] buffer = Enumerable.Repeat((byte)0, noOfFrames).ToArray();
                         byte[] allBuffer = Enumerable.Repeat((byte)0, length).ToArray();
                         reader.Read(buffer, 0, noOfFrames);
-                        // The header size is subtracted here and added back as an offset below, so
-                        // pieces start after the header bytes of the buffer.
-                        int noOfHeaders = GetNumberOfHeaderBytes(txtInput.Text + "\\" + file);
+                        // The reader returns only the data chunk, so the buffer holds no header bytes
+                        // and pieces start at its first byte.
+                        int noOfHeaders = 0;
                         noOfFrames -= noOfHeaders;
                         while (noOfFrames > 0)
                         {
-                            // Each piece starts at chunks * length past the header; with length
-                            // 176084 and a 44-byte header, the third piece starts at 352212.
+                            // Each piece starts at chunks * length; with length 176084 the third
+                            // piece starts at 352168.
                             index = chunks * length + noOfHeaders;
                             byte[] bufferToWrite;
                             // The last piece is shorter when fewer than length bytes remain, so
@@ -302,7 +302,7 @@ namespace AudioCutter
 
         /// <summary>
         /// The Second and Byte boxes act as a pair: ticking one clears the other and puts a default
-        /// that matches, 2 seconds or 176084 bytes.
+        /// that matches, 2 seconds or 176084 bytes; the ticked one can't be cleared by itself.
         /// </summary>
         private void cbxSecond_CheckedChanged(object sender, EventArgs e)
         {
@@ -311,6 +311,8 @@ namespace AudioCutter
                 cbxByte.Checked = false;
                 txtByteOrSecond.Text = "2";
             }
+            else if(!cbxByte.Checked)
+                cbxSecond.Checked = true;
         }
 
         private void cbxByte_CheckedChanged(object sender, EventArgs e)
@@ -320,6 +322,8 @@ namespace AudioCutter
                 cbxSecond.Checked = false;
                 txtByteOrSecond.Text = "176084";
             }
+            else if(!cbxSecond.Checked)
+                cbxByte.Checked = true;
         }
 
         #region Code Generate...

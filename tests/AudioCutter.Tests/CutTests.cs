@@ -11,8 +11,9 @@ namespace AudioCutter.Tests
     public class CutTests
     {
         /// <summary>
-        /// Writes an 11025 Hz mono 8-bit WAV whose format block has the given size, with data bytes
-        /// 0, 1, 2, … (mod 251) so every piece can be matched to where it was taken from.
+        /// Writes an 8000 Hz stereo 16-bit WAV (32000 bytes a second) whose format block has the
+        /// given size, with data bytes 0, 1, 2, … (mod 251) so every piece can be matched to where
+        /// it was taken from.
         /// </summary>
         static byte[] WriteWav(string path, int dataLength, int formatSize = 18)
         {
@@ -24,11 +25,11 @@ namespace AudioCutter.Tests
                 w.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
                 w.Write(formatSize);
                 w.Write((short)1);
-                w.Write((short)1);
-                w.Write(11025);
-                w.Write(11025);
-                w.Write((short)1);
-                w.Write((short)8);
+                w.Write((short)2);
+                w.Write(8000);
+                w.Write(32000);
+                w.Write((short)4);
+                w.Write((short)16);
                 if (formatSize > 16)
                 {
                     w.Write((short)(formatSize - 18));
@@ -50,14 +51,17 @@ namespace AudioCutter.Tests
             }
         }
 
-        static void AssertPieces(string folder, string name, byte[] data, int offset, params int[] lengths)
+        /// <summary>
+        /// Checks that the pieces hold the source's data from its first byte on, in order.
+        /// </summary>
+        static void AssertPieces(string folder, string name, byte[] data, params int[] lengths)
         {
             Assert.Equal(lengths.Length, Directory.GetFiles(folder, name + "_*.wav").Length);
             for (int i = 0; i < lengths.Length; i++)
             {
                 var piece = ReadPiece(Path.Combine(folder, name + "_" + (i + 1) + ".wav"));
-                Assert.Equal(new WaveFormat(11025, 8, 1), piece.Format);
-                Assert.Equal(data.Skip(offset).Skip(i * lengths[0]).Take(lengths[i]), piece.Data);
+                Assert.Equal(new WaveFormat(8000, 16, 2), piece.Format);
+                Assert.Equal(data.Skip(i * lengths[0]).Take(lengths[i]), piece.Data);
             }
         }
 
@@ -79,35 +83,45 @@ namespace AudioCutter.Tests
             using (var run = new FormRunner())
             {
                 var input = TypeFolders(run, out var output);
-                var a = WriteWav(Path.Combine(input, "a.wav"), 200000);
-                var b = WriteWav(Path.Combine(input, "b.wav"), 100000);
+                var a = WriteWav(Path.Combine(input, "a.wav"), 70000, 18);
+                var b = WriteWav(Path.Combine(input, "b.wav"), 40000, 16);
                 run.Type("txtByteOrSecond", "1");
 
                 run.Click("btnCutter");
 
                 Assert.Equal(1, run.ClosedDialogs);
-                AssertPieces(output, "a", a, 46, 88042, 88042, 200000 - 46 - 2 * 88042);
-                AssertPieces(output, "b", b, 46, 88042, 100000 - 46 - 88042);
+                AssertPieces(output, "a", a, 32000, 32000, 6000);
+                AssertPieces(output, "b", b, 32000, 8000);
             }
         }
 
         [Fact]
-        public void ByteAndSecondBoxesSwitchEachOtherAndTheSizeUnit()
+        public void ByteAndSecondBoxesActAsAPairAndSetTheSizeUnit()
         {
             using (var run = new FormRunner())
             {
                 var input = TypeFolders(run, out var output);
-                var a = WriteWav(Path.Combine(input, "a.wav"), 2546);
+                var a = WriteWav(Path.Combine(input, "a.wav"), 70000);
+                var second = run.Get<CheckBox>("cbxSecond");
+                var bytes = run.Get<CheckBox>("cbxByte");
 
-                run.Get<CheckBox>("cbxByte").Checked = true;
-                Assert.False(run.Get<CheckBox>("cbxSecond").Checked);
-                Assert.Equal("176084", run.Get<TextBox>("txtByteOrSecond").Text);
-                run.Type("txtByteOrSecond", "1000");
+                second.Checked = false;
+                Assert.True(second.Checked);
+                Assert.False(bytes.Checked);
                 run.Click("btnCutter");
-                AssertPieces(output, "a", a, 46, 1000, 1000, 500);
+                AssertPieces(output, "a", a, 64000, 6000);
 
-                run.Get<CheckBox>("cbxSecond").Checked = true;
-                Assert.False(run.Get<CheckBox>("cbxByte").Checked);
+                bytes.Checked = true;
+                Assert.False(second.Checked);
+                Assert.Equal("176084", run.Get<TextBox>("txtByteOrSecond").Text);
+                bytes.Checked = false;
+                Assert.True(bytes.Checked);
+                run.Type("txtByteOrSecond", "30000");
+                run.Click("btnCutter");
+                AssertPieces(output, "a", a, 30000, 30000, 10000);
+
+                second.Checked = true;
+                Assert.False(bytes.Checked);
                 Assert.Equal("2", run.Get<TextBox>("txtByteOrSecond").Text);
             }
         }
@@ -118,30 +132,12 @@ namespace AudioCutter.Tests
             using (var run = new FormRunner())
             {
                 var input = TypeFolders(run, out var output);
-                var a = WriteWav(Path.Combine(input, "a.wav"), 100046);
+                var a = WriteWav(Path.Combine(input, "a.wav"), 40000);
                 run.Type("txtByteOrSecond", "");
 
                 run.Click("btnCutter");
 
-                AssertPieces(output, "a", a, 46, 88042, 100000 - 88042);
-            }
-        }
-
-        [Theory]
-        [InlineData(16, 44)]
-        [InlineData(18, 46)]
-        [InlineData(20, 0)]
-        public void PiecesStartAtTheOffsetOfTheFormatBlockSize(int formatSize, int offset)
-        {
-            using (var run = new FormRunner())
-            {
-                var input = TypeFolders(run, out var output);
-                var a = WriteWav(Path.Combine(input, "a.wav"), 1000, formatSize);
-                run.Get<CheckBox>("cbxByte").Checked = true;
-
-                run.Click("btnCutter");
-
-                AssertPieces(output, "a", a, offset, 1000 - offset);
+                AssertPieces(output, "a", a, 32000, 8000);
             }
         }
 
