@@ -100,26 +100,24 @@ namespace AudioCutter
                         int length = cbxSecond.Checked ? timeFixed * reader.WaveFormat.AverageBytesPerSecond : byteFixed;
                         // The whole stream is read into memory at once; the int cast limits this
                         // to files under 2 GB.
-                        int noOfFrames = (int)reader.Length;
-                        byte[] buffer = Enumerable.Repeat((byte)0, noOfFrames).ToArray();
+                        int noOfBytes = (int)reader.Length;
+                        byte[] buffer = Enumerable.Repeat((byte)0, noOfBytes).ToArray();
                         byte[] allBuffer = Enumerable.Repeat((byte)0, length).ToArray();
-                        reader.Read(buffer, 0, noOfFrames);
+                        reader.Read(buffer, 0, noOfBytes);
                         // The reader returns only the data chunk, so the buffer holds no header bytes
                         // and pieces start at its first byte.
-                        int noOfHeaders = 0;
-                        noOfFrames -= noOfHeaders;
-                        while (noOfFrames > 0)
+                        while (noOfBytes > 0)
                         {
                             // Each piece starts at chunks * length; with length 176084 the third
                             // piece starts at 352168.
-                            index = chunks * length + noOfHeaders;
+                            index = chunks * length;
                             byte[] bufferToWrite;
                             // The last piece is shorter when fewer than length bytes remain, so
                             // its buffer is sized to what is left.
-                            if (noOfFrames < length)
+                            if (noOfBytes < length)
                             {
-                                bufferToWrite = Enumerable.Repeat((byte)0, noOfFrames).ToArray();
-                                for (int i = index, j = 0; i < index + noOfFrames; i++, j++)
+                                bufferToWrite = Enumerable.Repeat((byte)0, noOfBytes).ToArray();
+                                for (int i = index, j = 0; i < index + noOfBytes; i++, j++)
                                     bufferToWrite[j] = buffer[i];
                             }
                             else
@@ -133,7 +131,7 @@ namespace AudioCutter
                             // from 1, e.g. name_1.wav, name_2.wav.
                             chunks++;
                             // Can go negative after the last short piece, which ends the loop.
-                            noOfFrames = noOfFrames - length;
+                            noOfBytes = noOfBytes - length;
                             // Every piece keeps the source format, so pieces play back at the same
                             // rate and channel count.
                             using (WaveFileWriter writer = new WaveFileWriter(txtOutput.Text + "\\" + outputFileName + "_" + chunks.ToString() + ".wav", reader.WaveFormat))
@@ -195,14 +193,14 @@ namespace AudioCutter
 
         private void btnChooseFolder_Click(object sender, EventArgs e)
         {
-            var folderBrowserDialog = new OpenFileDialog
+            var openFileDialog = new OpenFileDialog
             {
                 InitialDirectory = @"D:\PIR\SpeechRecognitionHMM\",
                 FileName = "DeletedFiles.txt"
             };
-            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+            if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
-                txtDeleteFilePath.Text = folderBrowserDialog.FileName;
+                txtDeleteFilePath.Text = openFileDialog.FileName;
             }
         }
 
@@ -232,14 +230,14 @@ namespace AudioCutter
 
         private void btnChooseFilePath_Click(object sender, EventArgs e)
         {
-            var folderBrowserDialog = new OpenFileDialog
+            var openFileDialog = new OpenFileDialog
             {
                 InitialDirectory = @"D:\PIR\SpeechRecognitionHMM\",
                 FileName = "FilteredFiles.txt"
             };
-            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+            if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
-                txtProcessFilePath.Text = folderBrowserDialog.FileName;
+                txtProcessFilePath.Text = openFileDialog.FileName;
             }
         }
 
