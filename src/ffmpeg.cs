@@ -442,9 +442,6 @@ namespace AudioCutter
                 {
                     Match t = regDuration.Match(e.Data);
                     TimeSpan ts;
-                    // This first parse result is discarded, and the parse is repeated in the if
-                    // below.
-                    TimeSpan.TryParse(t.Groups["duration"].Value.Trim(), out ts);
                     if (TimeSpan.TryParse(t.Groups["duration"].Value.Trim(), out ts))
                     {
                         convertMediaDuration = ts;
