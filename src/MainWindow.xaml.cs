@@ -185,7 +185,7 @@ namespace AudioCutter
         {
             if (outputDevice != null)
             {
-                outputDevice.Volume = (float)VolumeSlider.Value;
+                outputDevice.Volume = vol;
             }
         }
 
@@ -281,21 +281,21 @@ namespace AudioCutter
 
         private void WriteAacFile(string filePath)
         {
-            string outMp3Filename = @"B:\Downloads\sample.m4a";
+            string outAacFilename = @"B:\Downloads\sample.m4a";
             var readFile = new MediaFoundationReader(filePath);
             using (var encoder = new MediaFoundationEncoder(MediaFoundationEncoder.SelectMediaType(NAudio.MediaFoundation.AudioSubtypes.MFAudioFormat_AAC, new WaveFormat(audioFile.WaveFormat.SampleRate, audioFile.WaveFormat.Channels), audioFile.WaveFormat.BitsPerSample)))
             {
-                encoder.Encode(outMp3Filename, readFile);
+                encoder.Encode(outAacFilename, readFile);
             }
         }
 
         private void WriteWmaFile(string filePath)
         {
-            string outMp3Filename = @"B:\Downloads\sample.wma";
+            string outWmaFilename = @"B:\Downloads\sample.wma";
             var readFile = new MediaFoundationReader(filePath);
             using (var encoder = new MediaFoundationEncoder(MediaFoundationEncoder.SelectMediaType(NAudio.MediaFoundation.AudioSubtypes.MFAudioFormat_WMAudioV9, new WaveFormat(44100, 2), 0)))
             {
-                encoder.Encode(outMp3Filename, readFile);
+                encoder.Encode(outWmaFilename, readFile);
             }
         }
 
