@@ -78,13 +78,14 @@ namespace AudioCutter.Tests
         }
 
         [Fact]
-        public void CutSplitsEveryFileOfTheFolderIntoNumberedPieces()
+        public void CutSplitsEveryWavFileOfTheFolderIntoNumberedPieces()
         {
             using (var run = new FormRunner())
             {
                 var input = TypeFolders(run, out var output);
                 var a = WriteWav(Path.Combine(input, "a.wav"), 70000, 18);
                 var b = WriteWav(Path.Combine(input, "b.wav"), 40000, 16);
+                File.WriteAllText(Path.Combine(input, "notes.txt"), "not a wave file");
                 run.Type("txtByteOrSecond", "1");
 
                 run.Click("btnCutter");
